@@ -24,8 +24,7 @@ namespace Olymp.Plugins.DataBurning.Plugin
         {
             // The string table is merged when the assembly loads, so its keys resolve even if
             // startup is deferred.
-            ResourceDictionary d = new ResourceDictionary { Source = new Uri(StringTableUri, UriKind.RelativeOrAbsolute) };
-            Application.Current.Resources.MergedDictionaries.Add(d);
+            Application.Current.Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri(StringTableUri, UriKind.RelativeOrAbsolute) });
         }
 
         public override void OnStartup(System.Windows.Threading.Dispatcher uiDispatcher)
